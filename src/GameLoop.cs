@@ -513,7 +513,7 @@ public class GameLoop : MonoBehaviour
 
     public void showAds()
     {
-
+        AdMobBannerInterstitialMe.Instance.ShowBannerInsterstitial();
     }
 
     /*********************************fonksiyon**************************************/
