@@ -41,6 +41,11 @@ namespace UnityEngine
         /// <summary>Empties the scene and every plug-in stand-in, for a new start.</summary>
         public static void Reset()
         {
+            foreach (GameObject go in objects)
+            {
+                go.destroyed = true;
+                foreach (Component c in go.components) c.destroyed = true;
+            }
             objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear();
             pendingDestroy.Clear(); visible.Clear(); errors.Clear();
             frameCount = 0; quitRequested = false; loading = 0;
@@ -348,7 +353,7 @@ namespace UnityEngine
                 bool engineType = type.Assembly == typeof(Object).Assembly;
                 foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsInitOnly || f.IsNotSerialized || (!engineType && !f.IsPublic) || typeof(Delegate).IsAssignableFrom(f.FieldType)
+                    if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute)) || (!engineType && !f.IsPublic) || typeof(Delegate).IsAssignableFrom(f.FieldType)
                         || typeof(Events.UnityEvent).IsAssignableFrom(f.FieldType) || f.Name.Contains("k__BackingField") && type == typeof(Transform))
                         continue;
                     object value = f.GetValue(from);
