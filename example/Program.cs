@@ -142,7 +142,8 @@ public static class Host
         lines.Add("screens: " + string.Join(", ", active.Where(go => Screens.Contains(go.name)).Select(go => go.name)));
         var buttons = Buttons.ToList();
         var labels = new HashSet<Text>(buttons.SelectMany(b => active.Where(go => go.transform == b.transform || IsBelow(go.transform, b.transform)).Select(go => go.GetComponent<Text>())));
-        lines.Add("texts: " + string.Join(" | ", active.Select(go => go.GetComponent<Text>()).Where(t => t != null && t.text != "" && !labels.Contains(t)).Select(t => t.text)));
+        lines.Add("texts: " + string.Join(" | ", active.Select(go => go.GetComponent<Text>()).Where(t => t != null && t.text != "" && !labels.Contains(t)).Select(t => t.text)
+            .Concat(active.Select(go => go.GetComponent<InputField>()).Where(f => f != null).Select(f => "field: " + f.text))));
         lines.Add("buttons: " + string.Join(", ", buttons.Select(b => "[" + Label(b) + (b.enabled && b.interactable ? "" : " (off)") + "]")));
         if (GameLoop.Instance != null && GameLoop.Instance.cube != null && GameLoop.Instance.cube.gameObject.activeInHierarchy)
             lines.AddRange(Faces(GameLoop.Instance.cube));

@@ -262,7 +262,7 @@ public static class Scenes
         menu.ivyGameObject2 = Make("Ivy2", t);
         menu.popupCanvasGroup = Canvas("LevelPopup", t);
         MakeButton("Remove ads", menu.popupCanvasGroup.transform, menu.OnClickGotoShop);
-        ads.adsButtonArr = new[] { MakeButton("Watch video", menu.popupCanvasGroup.transform, ads.ShowRewardedVideoAds) };
+        ads.adsButtonArr = new[] { MakeButton("Watch video", t, ads.ShowRewardedVideoAds) };
     }
 
     static CellViewRow MakeRowPrefab(Transform prefabs)

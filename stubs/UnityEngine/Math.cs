@@ -67,6 +67,15 @@ namespace UnityEngine
 
         public static Quaternion Euler(Vector3 euler) { return Euler(euler.x, euler.y, euler.z); }
 
+        public Quaternion normalized
+        {
+            get
+            {
+                float length = (float)Math.Sqrt(x * x + y * y + z * z + w * w);
+                return length < 1e-6f ? identity : new Quaternion(x / length, y / length, z / length, w / length);
+            }
+        }
+
         public static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
 
         /// <summary>Euler angles in [0, 360), read back in Unity's order.</summary>

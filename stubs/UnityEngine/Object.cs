@@ -144,7 +144,10 @@ namespace UnityEngine
         internal readonly List<Transform> children = new List<Transform>();
 
         public Vector3 localPosition { get; set; } = Vector3.zero;
-        public Quaternion localRotation { get; set; } = Quaternion.identity;
+        Quaternion rotationInParent = Quaternion.identity;
+
+        /// <summary>Kept normalised, as Unity does: a zero quaternion becomes no rotation.</summary>
+        public Quaternion localRotation { get { return rotationInParent; } set { rotationInParent = value.normalized; } }
         public Vector3 localScale { get; set; } = Vector3.one;
 
         /// <summary>Setting it keeps the world position and rotation, as the old Unity API does.</summary>
