@@ -95,7 +95,7 @@ namespace UnityEngine
     public class Sprite : Object
     {
         /// <summary>The sprite's extent in local units.</summary>
-        public Bounds bounds { get; set; } = new Bounds(Vector3.zero, new Vector3(1, 1, 0));
+        public Bounds bounds { get; } = new Bounds(Vector3.zero, new Vector3(1, 1, 0));
     }
 
     public class Camera : Behaviour
