@@ -101,21 +101,14 @@ public static class Scenes
         label.text = label.gameObject.AddComponent<Text>();
         loop.textPrefab = label.gameObject;
 
-        var menus = new List<GameObject>();
         MainMenu main = Make<MainMenu>("MainMenu");
-        menus.Add(main.gameObject);
         LevelMenu levelMenu = Make<LevelMenu>("LevelMenu");
-        menus.Add(levelMenu.gameObject);
         GameMenu gameMenu = Make<GameMenu>("GameMenu");
-        menus.Add(gameMenu.gameObject);
         PauseMenu pause = Make<PauseMenu>("PauseMenu");
-        menus.Add(pause.gameObject);
         ShopMenu shop = Make<ShopMenu>("ShopMenu");
-        menus.Add(shop.gameObject);
         ThanksMenu thanks = Make<ThanksMenu>("ThanksMenu");
-        menus.Add(thanks.gameObject);
         DoorMenu door = Make<DoorMenu>("DoorMenu");
-        menus.Add(door.gameObject);
+        var menus = new Component[] { main, levelMenu, gameMenu, pause, shop, thanks, door }.Select(m => m.gameObject).ToList();
         foreach (GameObject menu in menus) menu.SetActive(false);
         Make<TopMenu>("TopMenu").menuGameObjectArr = menus.ToArray();
 
