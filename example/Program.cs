@@ -91,9 +91,12 @@ public static class Host
             if (go.GetComponent<EasyRotate>() != null) call(go.GetComponent<EasyRotate>());
     }
 
-    /// <summary>One finger down mid-screen, moved at most 10 px a frame, lifted.</summary>
+    static readonly string[] Overlays = { "PauseMenu", "ShopMenu", "ThanksMenu", "LevelMenu", "DoorMenu" };
+
+    /// <summary>One finger down mid-screen, moved at most 10 px a frame, lifted. On an open full-screen menu the UI takes the touch, and the gestures see none of it.</summary>
     static void Drag(float dx, float dy)
     {
+        if (Active.Any(go => Overlays.Contains(go.name))) return;
         Input.mousePosition = Middle;
         Engine.SendMessageToAll("OnFingerDown", new FingerDownEvent());
         Pointer(e => e.OnPointerDown());

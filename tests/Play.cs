@@ -43,6 +43,9 @@ public sealed class Play : IDisposable
         return output.ToString().Substring(from);
     }
 
+    /// <summary>All the game printed since it started.</summary>
+    public string Printed { get { return output.ToString(); } }
+
     public string Screen { get { return Host.ShowScreen(); } }
 
     public static CubeCell Cell(string name) { return GameObject.Find(name).GetComponent<CubeCell>(); }
@@ -53,7 +56,7 @@ public sealed class Play : IDisposable
         Do("click Menu", "click Levels", "click " + NumberToRome.translate(level), "wait 3");
     }
 
-    /// <summary>The taps that paint one path: its start, then open cells through neighbours to its end.</summary>
+    /// <summary>The taps that paint one path: its start, then open cells through neighbours to its end, around cells painted another colour.</summary>
     public static List<string> Route(List<string> path)
     {
         CubeCell start = Cell(path[1]), end = Cell(path[2]);
@@ -63,7 +66,7 @@ public sealed class Play : IDisposable
         {
             CubeCell cell = queue.Dequeue();
             foreach (CubeCell next in cell.neighborCubeCell)
-                if (!previous.ContainsKey(next) && (next.type == "open" || next == end))
+                if (!previous.ContainsKey(next) && ((next.type == "open" && (next.downColor == "" || next.downColor == path[0])) || next == end))
                 {
                     previous[next] = cell;
                     queue.Enqueue(next);

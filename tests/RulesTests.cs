@@ -23,6 +23,23 @@ public class RulesTests
     }
 
     [Fact]
+    public void EveryLevelCanBeSolvedOnTheCubeOfItsSize()
+    {
+        using (var play = Play.Launched(1))
+        {
+            play.Open(2);
+            for (int level = 2; level <= 8; level++)
+            {
+                Assert.Equal(level < 5 ? 10 : level < 7 ? 17 : 26, GameLoop.Instance.cube.a.Length);
+                play.Solve();
+                play.Do("wait 4");
+            }
+            Assert.Contains("ThanksMenu", play.Screen);
+            Assert.Equal(7, PlayerPrefs.GetInt("nowLevel"));
+        }
+    }
+
+    [Fact]
     public void ProgressIsOnlyRaised()
     {
         using (var play = Play.Launched(5))
