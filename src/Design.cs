@@ -30,6 +30,7 @@ public class Design : MonoBehaviour {
         // slot.
         if (!PlayerPrefs.HasKey("designJson-0")) {
             Level.Instance.json = new JSONObject(Level.Instance.cube3Json);
+            GameLoop.Instance.setLevel(true);
             save();
         } else
             Level.Instance.json = new JSONObject(PlayerPrefs.GetString("designJson-" + (designLevel - 1)));

@@ -21,7 +21,7 @@ namespace EnhancedUI.EnhancedScroller
 
         public IEnhancedScrollerDelegate Delegate { get; set; }
         public float ScrollPosition { get; private set; }
-        public readonly List<EnhancedScrollerCellView> cellViews = new List<EnhancedScrollerCellView>();
+        readonly List<EnhancedScrollerCellView> cellViews = new List<EnhancedScrollerCellView>();
 
         public void ReloadData(float scrollPositionFactor = 0)
         {

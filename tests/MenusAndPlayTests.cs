@@ -48,9 +48,9 @@ public class MenusAndPlayTests
         {
             play.Do("click Menu", "click Levels");
             Assert.Contains("[I], [II], [III], [IV (off)]", play.Screen);
-            Assert.Equal(4, MultipleCell.Instance.scroller.cellViews.Count);
+            Assert.Equal(4, Play.Rows().Count);
             Assert.Equal(550, MultipleCell.Instance.scroller.ScrollPosition);
-            UIRow third = MultipleCell.Instance.scroller.cellViews[1].GetComponent<CellViewRow>().appListUIRow1;
+            UIRow third = Play.Rows()[1].appListUIRow1;
             Assert.Equal("level3", third.cubeMeshRenderer.material.mainTexture.name);
             play.Do("click Back");
             Assert.Contains("screens: MainMenu", play.Screen);

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using ScrollerGame;
 using UnityEngine;
 using Xunit;
 
@@ -47,6 +48,12 @@ public sealed class Play : IDisposable
     public string Printed { get { return output.ToString(); } }
 
     public string Screen { get { return Host.ShowScreen(); } }
+
+    /// <summary>The level menu's rows, in order.</summary>
+    public static List<CellViewRow> Rows()
+    {
+        return MultipleCell.Instance.scroller.transform.Cast<Transform>().Select(row => row.GetComponent<CellViewRow>()).ToList();
+    }
 
     public static CubeCell Cell(string name) { return GameObject.Find(name).GetComponent<CubeCell>(); }
 

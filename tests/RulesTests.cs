@@ -58,14 +58,15 @@ public class RulesTests
         using (var play = Play.Launched(7))
         {
             play.Do("click Menu", "click Levels");
-            CellViewRow last = MultipleCell.Instance.scroller.cellViews.Last().GetComponent<CellViewRow>();
+            CellViewRow last = Play.Rows().Last();
             Assert.True(last.appListUIRow2.gameObject.activeSelf);
             Assert.False(last.appListUIRow2.columnImage.gameObject.activeSelf);
             Assert.True(last.appListUIRow1.columnImage.gameObject.activeSelf);
             Level.Instance.lastLevel = 7;
             MultipleCell.Instance.LoadData(0);
-            last = MultipleCell.Instance.scroller.cellViews.Last().GetComponent<CellViewRow>();
-            Assert.Equal(4, MultipleCell.Instance.scroller.cellViews.Count);
+            Engine.Frame();
+            last = Play.Rows().Last();
+            Assert.Equal(4, Play.Rows().Count);
             Assert.False(last.appListUIRow2.gameObject.activeSelf);
             Assert.False(last.appListUIRow1.columnImage.gameObject.activeSelf);
         }
