@@ -149,21 +149,19 @@ namespace UnityEngine
 
     public class ParticleSystem : Component { }
 
-    public enum ForceMode { Force, Acceleration }
+    public enum ForceMode { Acceleration }
 
     /// <summary>While not kinematic, the engine's physics step adds gravity and the forces to its velocity and moves it.</summary>
     public class Rigidbody : Component
     {
         bool kinematic;
-        public float mass = 1, drag, angularDrag;
+        public float mass, drag, angularDrag;
         internal Vector3 velocity, acceleration;
 
         public bool isKinematic { get { return kinematic; } set { kinematic = value; if (value) velocity = Vector3.zero; } }
 
-        public void AddForce(Vector3 force, ForceMode mode)
-        {
-            acceleration += mode == ForceMode.Acceleration ? force : force * (1 / mass);
-        }
+        /// <summary>An acceleration (the one mode the scripts use), applied at the next physics step.</summary>
+        public void AddForce(Vector3 force, ForceMode mode) { acceleration += force; }
     }
 
     public class CanvasGroup : Behaviour

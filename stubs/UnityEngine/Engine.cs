@@ -33,7 +33,7 @@ namespace UnityEngine
         static readonly HashSet<Renderer> visible = new HashSet<Renderer>();
         static int loading;
 
-        public static int frameCount { get; private set; }
+        static int frameCount;
         public static bool quitRequested { get; internal set; }
         /// <summary>Exceptions thrown by scripts; like Unity, the frame goes on after each.</summary>
         public static readonly List<Exception> errors = new List<Exception>();

@@ -30,8 +30,6 @@ namespace UnityEngine
 
         public override int GetHashCode() { return base.GetHashCode(); }
 
-        public override string ToString() { return name; }
-
         /// <summary>Destroys the object at the end of the frame.</summary>
         public static void Destroy(Object obj) { Engine.Destroy(obj); }
 
@@ -173,8 +171,6 @@ namespace UnityEngine
             if (value != null) value.children.Add(this);
         }
 
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
         public Vector3 position
