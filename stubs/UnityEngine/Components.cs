@@ -81,11 +81,11 @@ namespace UnityEngine
             textures = new Dictionary<string, Texture>(source.textures);
         }
 
-        public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
+        public Color color { set { SetColor("_Color", value); } }
         public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 
         public void SetColor(string propertyName, Color value) { colors[propertyName] = value; }
-        public Color GetColor(string propertyName) { Color c; return colors.TryGetValue(propertyName, out c) ? c : (propertyName == "_Color" ? Color.white : new Color(0, 0, 0, 0)); }
+        public Color GetColor(string propertyName) { Color c; return colors.TryGetValue(propertyName, out c) ? c : new Color(0, 0, 0, 0); }
         public void SetTexture(string propertyName, Texture value) { textures[propertyName] = value; }
         public Texture GetTexture(string propertyName) { Texture t; return textures.TryGetValue(propertyName, out t) ? t : null; }
     }
