@@ -98,6 +98,7 @@ public class DesignMenu : MonoBehaviour {
         if (isGame)
         {
             playTestButtonText.text = "Design";
+            GameLoop.Instance.setLevel();
         }
         else
         {

@@ -99,6 +99,9 @@ public class ShopDesignerToolsTests
             string saved = PlayerPrefs.GetString("designJson-0");
             Assert.Contains("\"a\":[\"red\",", saved);
             Assert.Contains("[\"red\",\"a1\"", saved);
+            string tested = play.Do("tap a3", "click open", "tap a2", "click Play(Test)", "tap a1", "tap a2", "tap a3", "wait 3", "click Design");
+            Assert.Contains("sound: runComplete", tested);
+            Assert.Contains("sound: levelComplete", tested);
 
             play.Do("click New 4x4");
             Assert.Equal(1, PlayerPrefs.GetInt("designLast"));
