@@ -173,10 +173,13 @@ public class ShopDesignerToolsTests
         {
             Animator figure = GameObject.Find("Figure").GetComponent<Animator>();
             Transform run = GameObject.Find("Run1").transform, cube = GameLoop.Instance.cube3.transform;
-            Vector3 runAt = run.position, cubeAt = cube.rotation.eulerAngles;
+            Vector3 cubeAt = cube.rotation.eulerAngles;
             play.Do("wait 4");
             Assert.Contains("isBlink", figure.triggers);
-            Assert.True(Vector3.Distance(runAt, run.position) > 0.1f);
+            // One frame, as a run's random speed can bring it round a whole turn in seconds.
+            Vector3 runAt = run.position;
+            Host.Run(1f / 60);
+            Assert.NotEqual(runAt, run.position);
             Assert.True(Vector3.Distance(cubeAt, cube.rotation.eulerAngles) > 0.1f);
 
             RectTransform door = DoorMenu.Instance.rightRectTransform;
