@@ -16,6 +16,10 @@ public class AdMobBannerInterstitialMe : MonoBehaviour {
         GoogleMobileAd.OnInterstitialClosed += OnInterstisialsClosed;
 	}
 
+	void OnDestroy () {
+		GoogleMobileAd.OnInterstitialClosed -= OnInterstisialsClosed;
+	}
+
 
     void OnInterstisialsClosed()
 	{

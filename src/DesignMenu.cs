@@ -48,7 +48,8 @@ public class DesignMenu : MonoBehaviour {
         isOpenDesing = !isOpenDesing;
         GameMenu.Instance.toolCanvasGroup.gameObject.SetActive(!isOpenDesing);
         designCanvasGroup.gameObject.SetActive(isOpenDesing);
-        exportCanvasGroup.gameObject.SetActive(!isOpenDesing);
+        isOpenExport = false;
+        exportCanvasGroup.gameObject.SetActive(false);
 
         GameLoop.Instance.isGame = !isOpenDesing;
         Design.Instance.isDesign = isOpenDesing;
@@ -79,8 +80,9 @@ public class DesignMenu : MonoBehaviour {
         toolDesignCanvasGroup.gameObject.SetActive(isOpenDesing);
         toolGameCanvasGroup.gameObject.SetActive(!isOpenDesing);
 
-        // Opening or closing the designer always leaves play-test mode labelled as off, but isGame
-        // keeps its old value, so the next tooglePlayTest still inverts that old value.
+        // Opening or closing the designer always leaves play-test mode off, so the next
+        // tooglePlayTest starts it.
+        isGame = false;
         playTestButtonText.text = "Play(Test)";
 
     }

@@ -67,6 +67,7 @@ public class DoorMenu : MonoBehaviour {
         // has not finished.
         rightRectTransform.DOKill(false);
         leftRectTransform.DOKill(false);
+        backgroundImage.DOKill(false);
 
         // Zero-length tweens snap to the closed pose before the object becomes visible, so the
         // door never flashes in an old position.
@@ -100,6 +101,7 @@ public class DoorMenu : MonoBehaviour {
     {
         rightRectTransform.DOKill(false);
         leftRectTransform.DOKill(false);
+        backgroundImage.DOKill(false);
 
         backgroundImage.DOFade(0f,0);
         rightRectTransform.DOLocalMoveX(900f,0);

@@ -14,7 +14,7 @@ public class EasyRotate : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-
+		objectiveRotation = transform.rotation;
 	}
 
 	public void OnPointerDown(){

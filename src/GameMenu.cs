@@ -78,6 +78,10 @@ public class GameMenu : MonoBehaviour {
        
         videoTutorialCanvasGroup.DOKill(false);
         videoTutorialCanvasGroup.DOFade(0, 0);
+        if (videoTutorialMediaPlayerCtrl != null)
+        {
+            Destroy(videoTutorialMediaPlayerCtrl.gameObject);
+        }
 
         if (Level.Instance.level == 1)
         {
@@ -85,8 +89,9 @@ public class GameMenu : MonoBehaviour {
 
             clearButton.interactable = false;
 
-            // A new player is made from the prefab each time and destroyed in OnClickCloseVideo,
-            // so the video shows on its RawImage only while this instance exists.
+            // A new player is made from the prefab each time and destroyed in OnClickCloseVideo or
+            // at the next level start, so the video shows on its RawImage only while this
+            // instance exists.
             videoTutorialMediaPlayerCtrl = Instantiate(videoPrefab).GetComponent<MediaPlayerCtrl>();
             videoTutorialMediaPlayerCtrl.m_TargetMaterial[0] = videoRawImage.gameObject;
             videoTutorialMediaPlayerCtrl.OnEnd += OnClickCloseVideo;
@@ -111,6 +116,7 @@ public class GameMenu : MonoBehaviour {
 
     public void OnClickCloseVideo()
     {
+        videoTutorialCanvasGroup.DOKill(false);
         videoTutorialCanvasGroup.DOFade(0, 0.2f).OnComplete(() => 
         {
             GameLoop.Instance.isGame = true;
@@ -374,11 +380,10 @@ public class GameMenu : MonoBehaviour {
     /// </summary>
     void closeMenuOther()
     {
-        GameLoop.Instance.isGame = false;
-
         videoTutorialCanvasGroup.DOFade(0, 0.2f);
 
         PauseMenu.Instance.closeMenu();
+        GameLoop.Instance.isGame = false;
 
         DoorMenu.Instance.hideLevel();
         DoorMenu.Instance.closeDoor(() => 

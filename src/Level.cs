@@ -218,7 +218,6 @@ public class Level : MonoBehaviour
 					 ""close"", ""close"", ""close""],
 			},
 			""point"":[],
-			]
 		},]
 }";
 
@@ -256,7 +255,6 @@ public class Level : MonoBehaviour
 					 ""close"", ""close"", ""close"", ""close"",],
 			},
 			""point"":[],
-			]
 		},]
 }";
 

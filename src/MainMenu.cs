@@ -76,7 +76,7 @@ public class MainMenu : MonoBehaviour {
             deviceString = "iPad";
         }
 
-        if(Screen.width ==2960 && Screen.height == 1440)
+        if(Screen.width ==1440 && Screen.height == 2960)
         {
             deviceString = "galaxyS8";
         }
@@ -235,8 +235,8 @@ public class MainMenu : MonoBehaviour {
 
 
         // On later launches no video close runs, so the splash and black overlay are faded and
-        // destroyed here instead.
-        if (PlayerPrefs.HasKey("videoDone"))
+        // destroyed here instead, once.
+        if (PlayerPrefs.HasKey("videoDone") && blackImage != null)
         {
 			blackImage.DOFade(0f, 0.39f);
 			splashImage.DOFade(0f, 0.4f).OnComplete(() =>

@@ -35,8 +35,8 @@ public class PauseMenu : MonoBehaviour {
 
 	public void backMainMenu()
 	{
-        GameLoop.Instance.isGame = false;
         Instance.closeMenu();
+        GameLoop.Instance.isGame = false;
 
         DoorMenu.Instance.hideLevel();
         DoorMenu.Instance.closeDoor(() => {

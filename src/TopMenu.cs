@@ -29,9 +29,8 @@ public class TopMenu : MonoBehaviour {
     // Update is called once per frame
     void Update()
     {
-		// GetKey is true every frame the key is held, so holding Escape can step back through
-		// several screens in a row.
-		if (Input.GetKey(KeyCode.Escape))
+		// GetKeyDown is true only in the frame the key goes down, so one press steps back one screen.
+		if (Input.GetKeyDown(KeyCode.Escape))
 		{
             // Checks run top-down, so an overlay such as the video closes before the menus under
             // it.

@@ -113,6 +113,7 @@ public class AdsAndControlsTests
             Assert.NotNull(GameObject.Find("DoorMenu"));
             play.Do("wait 2");
             Assert.StartsWith("screens: MainMenu" + Environment.NewLine, play.Screen);
+            Assert.False(GameLoop.Instance.isGame);
         }
         using (var play = new Play(dataPath: dataPath))
         {
@@ -184,9 +185,19 @@ public class AdsAndControlsTests
             Assert.NotNull(GameObject.Find("GameMenu"));
             Assert.True(GameLoop.Instance.isGame);
 
+            // A back press held for half a second still closes only the pause menu.
+            play.Do("click Pause");
+            Input.Set(KeyCode.Escape, false, false);
+            Host.Run(0.5f);
+            Input.Set(null, false, false);
+            play.Do("wait 2");
+            Assert.Null(GameObject.Find("PauseMenu"));
+            Assert.NotNull(GameObject.Find("GameMenu"));
+
             play.Do("key escape", "wait 2");
             Assert.Null(GameObject.Find("GameMenu"));
             Assert.NotNull(GameObject.Find("LevelMenu"));
+            Assert.False(GameLoop.Instance.isGame);
         }
     }
 }

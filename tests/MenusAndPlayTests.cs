@@ -39,6 +39,11 @@ public class MenusAndPlayTests
             Assert.Equal(-1100, MainMenu.Instance.buttonParentRectTransform.localPosition.y);
             Assert.Equal(1, MainMenu.Instance.logoSpriteRenderer.color.a);
         }
+        // The tall portrait phone gets its own layout.
+        using (var play = new Play(beforeStart: () => Screen.SetResolution(1440, 2960, true)))
+        {
+            Assert.Equal(-730, MainMenu.Instance.buttonParentRectY);
+        }
     }
 
     [Fact]
@@ -110,6 +115,13 @@ public class MenusAndPlayTests
             Assert.Equal("true", PlayerPrefs.GetString("tutorial"));
             Assert.Equal(1, PlayerPrefs.GetInt("nowLevel"));
             Assert.Contains("Level 2", play.Screen);
+        }
+        // Leaving level 1 while its video plays, then starting it again, shows the new video to its end.
+        using (var play = Play.Launched())
+        {
+            GameMenu.Instance.videoPrefab.GetComponent<MediaPlayerCtrl>().length = 8;
+            play.Do("click Menu", "click Levels", "click I", "wait 2", "key escape", "wait 2", "click I", "wait 2");
+            Assert.NotNull(GameObject.Find("TutorialVideo"));
         }
     }
 }

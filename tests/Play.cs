@@ -16,7 +16,7 @@ public sealed class Play : IDisposable
     readonly TextWriter console = Console.Out;
     public readonly string dataPath;
 
-    public Play(string savedPrefs = null, string dataPath = null)
+    public Play(string savedPrefs = null, string dataPath = null, Action beforeStart = null)
     {
         this.dataPath = dataPath ?? Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", this.dataPath);
@@ -27,6 +27,7 @@ public sealed class Play : IDisposable
         }
         Console.SetOut(output);
         Scenes.Game();
+        if (beforeStart != null) beforeStart();
         Host.Run(1);
     }
 

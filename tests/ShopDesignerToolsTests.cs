@@ -131,6 +131,12 @@ public class ShopDesignerToolsTests
             play.Do("click Main");
             Assert.Equal("screens: GameMenu", Screens(play));
             Assert.Same(GameLoop.Instance.cube3, GameLoop.Instance.cube);
+            Assert.Null(GameObject.Find("ExportPanel"));
+            play.Do("click Design", "click Export");
+            Assert.NotNull(GameObject.Find("ExportPanel"));
+
+            play.Do("click Export", "click Play(Test)", "click Main", "click Design", "click Play(Test)");
+            Assert.True(GameLoop.Instance.isGame);
         }
     }
 
@@ -233,6 +239,7 @@ public class ShopDesignerToolsTests
         try
         {
             Scenes.Tools();
+            GameObject.Find("Rotator").transform.rotation = Quaternion.Euler(0, 30, 0);
             Host.Run(1);
             Host.Command("drag 100 0");
         }
@@ -242,8 +249,8 @@ public class ShopDesignerToolsTests
         }
         // 100 px of a 1920 px screen showing 10 world units (orthographicSize 5), the opposite way.
         Assert.Equal(-100f * 10 / 1920, GameObject.Find("Main Camera").transform.position.x, 3);
-        // EasyRotate measures from the first 10 px step: 90 px at 0.5 is a -45 degree yaw.
-        Assert.Equal(315f, GameObject.Find("Rotator").transform.localEulerAngles.y, 1);
+        // EasyRotate measures from the first 10 px step: 90 px at 0.5 is a -45 degree yaw from 30.
+        Assert.Equal(345f, GameObject.Find("Rotator").transform.localEulerAngles.y, 1);
         Assert.Empty(Engine.errors);
     }
 

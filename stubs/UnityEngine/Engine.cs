@@ -175,6 +175,7 @@ namespace UnityEngine
 
             DG.Tweening.DOTween.Step(FrameTime);
             Visibility();
+            Input.EndFrame();
 
             foreach (Object o in pendingDestroy.ToArray()) DestroyNow(o);
             pendingDestroy.Clear();

@@ -22,12 +22,12 @@ namespace UnityEngine
     /// <summary>Holds what the host set for the current frame.</summary>
     public static class Input
     {
-        static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), heldLastFrame = new HashSet<KeyCode>();
         static bool buttonDown, buttonUp;
 
         public static Vector3 mousePosition { get; set; }
 
-        public static bool GetKey(KeyCode key) { return held.Contains(key); }
+        public static bool GetKeyDown(KeyCode key) { return held.Contains(key) && !heldLastFrame.Contains(key); }
         public static bool GetMouseButtonDown(int button) { return button == 0 && buttonDown; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && buttonUp; }
 
@@ -40,7 +40,9 @@ namespace UnityEngine
             buttonUp = mouseButtonUp;
         }
 
-        internal static void Clear() { Set(null, false, false); mousePosition = Vector3.zero; }
+        internal static void EndFrame() { heldLastFrame.Clear(); heldLastFrame.UnionWith(held); }
+
+        internal static void Clear() { Set(null, false, false); heldLastFrame.Clear(); mousePosition = Vector3.zero; }
     }
 
     public static class Screen
