@@ -41,16 +41,16 @@ public class Cube : MonoBehaviour {
 
         // Index 0 of each face array is skipped in every loop here, so cells run from 1 to Length
         // - 1.
-        var i = cube["a"].Length;
+        var indexBound = cube["a"].Length;
         for (int j = 0; j < Level.Instance.sideArr.Length; j++)
-            for (var k = 1; k <= i - 1; k++) {
-                cube[Level.Instance.sideArr[j]][k].createRun(i);
-                cube[Level.Instance.sideArr[j]][k].createBlock(i);
-                cube[Level.Instance.sideArr[j]][k].createOpenBlock(i);
+            for (var k = 1; k <= indexBound - 1; k++) {
+                cube[Level.Instance.sideArr[j]][k].createRun(indexBound);
+                cube[Level.Instance.sideArr[j]][k].createBlock(indexBound);
+                cube[Level.Instance.sideArr[j]][k].createOpenBlock(indexBound);
                 // Arrow cells are only built when face "a" holds 10 entries; CubeCell places
                 // arrows for that size only.
                 if (cube["a"].Length == 10)
-                    cube[Level.Instance.sideArr[j]][k].createOpenArrow(i);
+                    cube[Level.Instance.sideArr[j]][k].createOpenArrow(indexBound);
 
             }
 
@@ -136,9 +136,9 @@ public class Cube : MonoBehaviour {
     /// </summary>
     public IEnumerator resetPosition() {
 
-        var i = cube["a"].Length;
+        var indexBound = cube["a"].Length;
         for (int j = 0; j < Level.Instance.sideArr.Length; j++)
-            for (var k = 1; k <= i - 1; k++) {
+            for (var k = 1; k <= indexBound - 1; k++) {
                 cube[Level.Instance.sideArr[j]][k].resetPosition();
 
                 yield return null;
@@ -155,9 +155,9 @@ public class Cube : MonoBehaviour {
     public void fallAnimation() {
         meshRenderer.enabled = false;
 
-        var i = cube["a"].Length;
+        var indexBound = cube["a"].Length;
         for (int j = 0; j < Level.Instance.sideArr.Length; j++)
-            for (var k = 1; k <= i - 1; k++)
+            for (var k = 1; k <= indexBound - 1; k++)
                 cube[Level.Instance.sideArr[j]][k].fallAnimation();
 
     }
@@ -167,9 +167,9 @@ public class Cube : MonoBehaviour {
     /// which toogleText reuses the list.
     /// </summary>
     private void createText() {
-        var i = cube["a"].Length;
+        var indexBound = cube["a"].Length;
         for (int j = 0; j < Level.Instance.sideArr.Length; j++)
-            for (var k = 1; k <= i - 1; k++) {
+            for (var k = 1; k <= indexBound - 1; k++) {
                 var item = Instantiate(GameLoop.Instance.textPrefab);
                 item.transform.parent = cube[Level.Instance.sideArr[j]][k].transform;
 

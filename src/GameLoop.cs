@@ -401,11 +401,11 @@ public class GameLoop : MonoBehaviour
             cellControlReset();
             // A path entry holds the colour at [0], then endpoint cell names. Only [1] and [2] are
             // used as start and end.
-            bool stateVal2 = controlPath(path[i][0], path[i][1], path[i][2]);
-            runAnim(stateVal2, path[i][0], downColor);
+            bool pathStateVal = controlPath(path[i][0], path[i][1], path[i][2]);
+            runAnim(pathStateVal, path[i][0], downColor);
 
-            GameMenu.Instance.completeRun(path[i][0], stateVal2);
-            if (!stateVal2)
+            GameMenu.Instance.completeRun(path[i][0], pathStateVal);
+            if (!pathStateVal)
             {
                 stateVal = false;
                 soundStateArray[i] = false;
@@ -445,8 +445,8 @@ public class GameLoop : MonoBehaviour
                 {
                     if (!cube.cube[sideVal][indexVal].neighborCubeCell[i].isControl)
                     {
-                        bool sati = controlPath(controlCollor, cube.cube[sideVal][indexVal].neighborCubeCell[i].name, end);
-                        if (sati)
+                        bool isReached = controlPath(controlCollor, cube.cube[sideVal][indexVal].neighborCubeCell[i].name, end);
+                        if (isReached)
                             return true;
                     }
                 }
@@ -521,22 +521,22 @@ public class GameLoop : MonoBehaviour
 
     void OnTwist(TwistGesture gesture)
     {
-        var culminationVal = gesture.Phase;
+        var phaseVal = gesture.Phase;
 
         if (cube != null)
         {
             // Automatic cube rotation is paused while a two-finger twist is in progress, then
             // restored when it ends.
-            if (culminationVal == ContinuousGesturePhase.Started)
+            if (phaseVal == ContinuousGesturePhase.Started)
             {
                 cube.cubeRotation.enabled = false;
             }
-            else if (culminationVal == ContinuousGesturePhase.Updated)
+            else if (phaseVal == ContinuousGesturePhase.Updated)
             {
                 // The cube spins about the view axis at twice the gesture's angle change.
                 cube.transform.RotateAround(cube.transform.position, Vector3.forward, gesture.DeltaRotation * 2f);
             }
-            else if (culminationVal == ContinuousGesturePhase.Ended)
+            else if (phaseVal == ContinuousGesturePhase.Ended)
             {
                 cube.cubeRotation.enabled = true;
             }
