@@ -35,7 +35,7 @@ namespace ScrollerGame
         public int GetNumberOfCells(EnhancedScroller scroller)
         {
             // Float division keeps a half-filled last row, e.g. 7 levels give 4 rows.
-            return Mathf.CeilToInt((float)Level.Instance.lastLevel / (float)2);
+            return Mathf.CeilToInt((float)Level.Instance.lastLevel / 2);
         }
 
         public float GetCellViewSize(EnhancedScroller scroller, int dataIndex)

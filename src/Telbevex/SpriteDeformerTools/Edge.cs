@@ -34,9 +34,7 @@ namespace Telbevex.SpriteDeformerTools
 
         public bool ContainsPoint(SpritePoint p)
         {
-            // The object casts force a reference comparison, so a different SpritePoint with equal
-            // values does not match.
-            return (object)p == (object)point1 || (object)p == (object)point2;
+            return p == point1 || p == point2;
         }
 
     }
