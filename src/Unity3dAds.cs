@@ -17,7 +17,6 @@ public class Unity3dAds : MonoBehaviour
         Instance = this;
 
         string gameId ="YOUR_UNITY_ADS_GAME_ID";
-        gameId =  "YOUR_UNITY_ADS_GAME_ID";
 
         // Initialisation is skipped on unsupported platforms or when the game id is empty.
         if (Advertisement.isSupported && !string.IsNullOrEmpty(gameId))
